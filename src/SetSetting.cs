@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class SetSetting : MonoBehaviour {
+
+    public AudioMixer sfx;
+    public AudioMixer music;
+    public RCC_Camera camera; 
+	void Start () {
+        init();
+	}
+
+    private void init()
+    {
+        // Maps the three menu options to quality levels 0, 2 and 5, with medium as the default.
+        // Any other stored value leaves quality unchanged.
+        switch (PlayerPrefs.GetInt("Grapic", 1))
+        {
+            case 0:
+                QualitySettings.SetQualityLevel(0);
+                break;
+            case 1:
+                QualitySettings.SetQualityLevel(2);
+                break;
+            case 2:
+                QualitySettings.SetQualityLevel(5);
+                break;
+
+        }
+        // The sfx mixer reads "musicVolume" and the music mixer reads "SFXVolume".
+        sfx.SetFloat("Volume", PlayerPrefs.GetFloat("musicVolume", 0.5f));
+        music.SetFloat("Volume", PlayerPrefs.GetFloat("SFXVolume", 0.5f));
+        if(camera!=null)
+        if(PlayerPrefs.GetInt("cameraShake", 1)==1)
+        {
+                camera.maxShakeAmount =0.01f;
+            }
+        else
+            camera.maxShakeAmount=0;
+    }
+
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class SpeedViewer : MonoBehaviour
+{
+    RCC_CarControllerV3 playerCar;
+    // Start is called before the first frame update
+    void Start()
+    {
+        playerCar = RCC_Camera.instance.playerCar.GetComponent<RCC_CarControllerV3>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Rounded to whole speed units.
+        GetComponent<Text>().text = Mathf.Round(playerCar.speed).ToString();
+    }
+}
