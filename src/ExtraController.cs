@@ -25,6 +25,22 @@ public class ExtraController : MonoBehaviour
         // The CarViewController sits on the grandparent.
         carView = transform.parent.parent.GetComponent<CarViewController>();
     }
+    /// <summary>
+    /// Shows a car's whole saved look, in the garage and on the player's car in a game.
+    /// </summary>
+    public void ShowCar(Car car)
+    {
+        SetBody(car.bodyColor, car.bodyMetalic, car.bodySmooth);
+        SetLableColor(car.lableColor, car.lableMetalic, car.lableSmooth);
+        SetLableTexture(car.lableId);
+        SetWindow(car.windowColor, car.windowMetalic);
+        SetPlateText(car.plateText);
+        SetRimsColor(car.rimId, car.rimColor, car.rimMetalic, car.rimSmooth);
+        SetSpoiler(car.SpoilerId, car.SpoilerColor, car.bodyMetalic, car.bodySmooth);
+        SetHood(car.hoodId, car.hoodColor, car.bodyMetalic, car.bodySmooth);
+        SetRoof(car.roofId, car.roofColor, car.bodyMetalic, car.bodySmooth);
+        SetHeight(car.Height);
+    }
     public void SetRimsColor(int id, string rimColor, float rimMetalic, float rimSmooth)
     {
         Color c;

@@ -35,6 +35,7 @@ public class GameState : MonoBehaviour
     public AudioSource beep;
     public Animator nogeo;
     public int beepid;
+    public GameObject[] playerCars;
    
     void Awake()
     {
@@ -43,7 +44,33 @@ public class GameState : MonoBehaviour
         MakeSingleton();
         Time.timeScale = 0.1f;
         StartCoroutine(AnimateStartGame());
-        ObscuredPrefs.SetString("Scene","Menu");
+        PlayerPrefs.SetString("Scene","Menu");
+        InitPlayerCar();
+    }
+    /// <summary>
+    /// The car chosen in the garage (the first car when none was) becomes the player's car, with
+    /// its look, powers, NOS and horn.
+    /// </summary>
+    void InitPlayerCar()
+    {
+        string nameId = ObscuredPrefs.GetString("selectedCarID", playerCars[0].GetComponent<CarBasicInfo>().nameId);
+        foreach (GameObject g in playerCars)
+        {
+            CarBasicInfo cbi = g.GetComponent<CarBasicInfo>();
+            g.SetActive(cbi.nameId == nameId);
+            if (cbi.nameId != nameId)
+                continue;
+            Car car = new Car();
+            car.Load(nameId);
+            g.GetComponentInChildren<ExtraController>().ShowCar(car);
+            RCC_CarControllerV3 controller = g.GetComponent<RCC_CarControllerV3>();
+            controller.maxspeed = PowerManager.calPower(PowerManager.Speed, cbi, car, -1);
+            controller.engineTorque = PowerManager.calPower(PowerManager.Acceleration, cbi, car, -1);
+            controller.steerAngle = PowerManager.calPower(PowerManager.Controll, cbi, car, -1);
+            InitNos(PowerManager.calPower(PowerManager.NOS, cbi, car, -1));
+            beepid = car.beepSound;
+            RCC_Camera.instance.SetPlayerCar(g);
+        }
     }
     public void InitNos(float maxNos)
     {

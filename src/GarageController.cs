@@ -177,6 +177,7 @@ public class GarageController : MonoBehaviour {
     }
 
     public void SetPlateColor(string color) {
+        carView.extra.SetPlateTextColor(color);
     }
     public void SetRims(int id) {
         selectedCar.rimId = id;
@@ -270,16 +271,7 @@ public class GarageController : MonoBehaviour {
         carView = cars[id].GetComponent<CarViewController>();
         InitValues();
         if (car.hasCar) {
-            carView.extra.SetBody(selectedCar.bodyColor, selectedCar.bodyMetalic, selectedCar.bodySmooth);
-            carView.extra.SetLableColor(selectedCar.lableColor, selectedCar.lableMetalic, selectedCar.lableSmooth);
-            carView.extra.SetLableTexture(selectedCar.lableId);
-            carView.extra.SetWindow(selectedCar.windowColor, selectedCar.windowMetalic);
-            carView.extra.SetPlateText(selectedCar.plateText);
-            carView.extra.SetRimsColor(selectedCar.rimId, selectedCar.rimColor, selectedCar.rimMetalic, selectedCar.rimSmooth);
-            carView.extra.SetSpoiler(selectedCar.SpoilerId, selectedCar.SpoilerColor, selectedCar.bodyMetalic, selectedCar.bodySmooth);
-            carView.extra.SetHood(selectedCar.hoodId, selectedCar.hoodColor, selectedCar.bodyMetalic, selectedCar.bodySmooth);
-            carView.extra.SetRoof(selectedCar.roofId, selectedCar.roofColor, selectedCar.bodyMetalic, selectedCar.bodySmooth);
-            carView.extra.SetHeight(selectedCar.Height);
+            carView.extra.ShowCar(selectedCar);
             // The selection is only persisted for owned cars. Browsing a car not owned leaves the
             // saved choice unchanged.
             ObscuredPrefs.SetInt("selectedCar", selectedCarId);

@@ -49,7 +49,7 @@ public class MissitionsMaster : MonoBehaviour {
         {
             GameState.instanse.gameEnded = true;
             int count = 0;
-            if (TheItemController.instance.CheckNetConnection())
+            if (RewardController.instance.CheckNetConnection())
             {
                 count++;
             }
@@ -63,7 +63,7 @@ public class MissitionsMaster : MonoBehaviour {
             GameState.instanse.gameEnded = true;
             GetComponents<AudioSource>()[0].Play();
             int count = 1;
-            if (TheItemController.instance.CheckNetConnection())
+            if (RewardController.instance.CheckNetConnection())
             {
                 count++;
             }
@@ -77,7 +77,7 @@ public class MissitionsMaster : MonoBehaviour {
     {
         // The box is created four seconds after the end view is shown.
         yield return new WaitForSeconds(4);
-        TheItemController.instance.CreateBox(0,id);
+        RewardController.instance.CreateBox(0,id);
     }
     public void SetMissiton()
     {

@@ -50,7 +50,7 @@ public class PauseDialogController : MonoBehaviour
     {
         bool isSFX = PlayerPrefs.GetInt("SFX", 1) == 1;
         // Unset volume reads 0 dB. -80 dB is the mixer's silence floor.
-        float sfxv = PlayerPrefs.GetFloat("SFXV");
+        float sfxv = PlayerPrefs.GetFloat(SettingDialog.SFXVolume);
         if (isSFX)
         {
             PlayerPrefs.SetInt("SFX", 0);

@@ -70,7 +70,7 @@ public class PoliceMissitionMaster : MonoBehaviour {
         yield return new WaitForSeconds(3.5f);
         int difficulty = PlayerPrefs.GetInt("diff");
         int count = 0;
-        if (TheItemController.instance.CheckNetConnection())
+        if (RewardController.instance.CheckNetConnection())
         {
             count++;
         }
@@ -81,16 +81,16 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        TheItemController.instance.CreateBox(1, 5+count);
+                        RewardController.instance.CreateBox(1, 5+count);
                         break;
                     case 1:
 
-                        TheItemController.instance.CreateBox(1, 4 + count);
+                        RewardController.instance.CreateBox(1, 4 + count);
 
                         break;
                     case 2:
 
-                        TheItemController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(1, 3 + count);
                         break;
                   
                 }
@@ -100,16 +100,16 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        TheItemController.instance.CreateBox(1, 4 + count);
+                        RewardController.instance.CreateBox(1, 4 + count);
                         break;
                     case 1:
 
-                        TheItemController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(1, 3 + count);
 
                         break;
                     case 2:
 
-                        TheItemController.instance.CreateBox(1, 2 + count);
+                        RewardController.instance.CreateBox(1, 2 + count);
                         break;
 
                 }
@@ -120,23 +120,23 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        TheItemController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(1, 3 + count);
                         break;
                     case 1:
 
-                        TheItemController.instance.CreateBox(1, 2 + count);
+                        RewardController.instance.CreateBox(1, 2 + count);
 
                         break;
                     case 2:
 
-                        TheItemController.instance.CreateBox(1, 1 + count);
+                        RewardController.instance.CreateBox(1, 1 + count);
                         break;
 
                 }
                 break;
             // Rank 4 gets only the network bonus; any other rank or difficulty creates no box.
             case 4:
-                TheItemController.instance.CreateBox(1, 0 + count);
+                RewardController.instance.CreateBox(1, 0 + count);
                 break;
         }
 

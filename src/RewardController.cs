@@ -72,6 +72,11 @@ public class RewardController : MonoBehaviour {
 		content.SetActive(true);
 	}
 
+	public bool CheckNetConnection()
+	{
+		return Application.internetReachability != NetworkReachability.NotReachable;
+	}
+
 	public void GetChance()
     {
         if(!PlayerAssets.CheckValue(PlayerAssets.GEM, CalChanceCost()))

@@ -29,9 +29,8 @@ public class SetSetting : MonoBehaviour {
                 break;
 
         }
-        // The sfx mixer reads "musicVolume" and the music mixer reads "SFXVolume".
-        sfx.SetFloat("Volume", PlayerPrefs.GetFloat("musicVolume", 0.5f));
-        music.SetFloat("Volume", PlayerPrefs.GetFloat("SFXVolume", 0.5f));
+        sfx.SetFloat("Volume", PlayerPrefs.GetFloat("SFXVolume", 0.5f));
+        music.SetFloat("Volume", PlayerPrefs.GetFloat("musicVolume", 0.5f));
         if(camera!=null)
         if(PlayerPrefs.GetInt("cameraShake", 1)==1)
         {

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DingDing : MonoBehaviour
+{
+    public void Ding()
+    {
+        GetComponent<AudioSource>().Play();
+    }
+}
