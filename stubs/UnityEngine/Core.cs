@@ -370,7 +370,7 @@ namespace UnityEngine
         {
             List<MonoBehaviour> toStart;
             while ((toStart = Behaviours().Where(b => !b.started).ToList()).Count > 0)
-                foreach (MonoBehaviour mb in toStart)
+                foreach (MonoBehaviour mb in toStart.Where(b => b.Alive && b.enabled && b.gameObject.activeInHierarchy))
                 {
                     mb.started = true;
                     Invoke(mb, "Start");

@@ -242,7 +242,8 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public Vector3 destination;
-        public bool SetDestination(Vector3 target) { destination = target; return true; }
+        public bool hasPath;
+        public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
     }
 }
 
