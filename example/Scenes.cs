@@ -292,7 +292,10 @@ public static class Scenes
         Comp<SpeedEffector>("Speed Effect", hud.transform).gameObject.AddComponent<CanvasGroup>();
         NOSViwer nos = Comp<NOSViwer>("NOS", hud.transform);
         nos.fill = Comp<Image>("NOS Fill", nos.transform);
-        Comp<NOSColor>("NOS Color", hud.transform).gameObject.AddComponent<Image>();
+        NOSColor nosColor = Comp<NOSColor>("NOS Color", hud.transform);
+        nosColor.gameObject.AddComponent<Image>();
+        nosColor.normal = new Color32(255, 255, 255, 255);
+        nosColor.highlight = new Color32(255, 0, 0, 255);
         Comp<NosPointer>("NOS Pointer", hud.transform).gameObject.AddComponent<CanvasGroup>();
         Comp<NOSEffector>("NOS Effect", hud.transform).gameObject.AddComponent<CanvasGroup>();
         MiniMapController map = Comp<MiniMapController>("MiniMap", hud.transform);
@@ -311,7 +314,10 @@ public static class Scenes
         Comp<Rotator>("Compass", hud.transform).p = rcc.cam.transform;
         Comp<Rotator2>("Upright", hud.transform).rot = new Vector3(0, 90, 0);
         Comp<SetPos>("Follower", hud.transform).p = map.mapPos;
-        Comp<SFXViewer>("SFX Button", hud.transform).gameObject.AddComponent<Image>();
+        SFXViewer sfxView = Comp<SFXViewer>("SFX Button", hud.transform);
+        sfxView.gameObject.AddComponent<Image>();
+        sfxView.normal = new Color32(255, 255, 255, 255);
+        sfxView.highlight = new Color32(128, 128, 128, 255);
 
         PoliceLights lights = Comp<PoliceLights>("Police Lights");
         lights.m1 = new Material(Shader.Find("Red"));
@@ -322,7 +328,7 @@ public static class Scenes
 
         RacingMaster racing = Comp<RacingMaster>("Racing", null, false);
         racing.gameObject.tag = "GameAudio";
-        Audio(racing.gameObject, Clip("checkpoint", 1));
+        Audio(racing.gameObject, Clip("checkpoint", 3));
         racing.dest = Comp<MapObject>("Checkpoint Marker", map.mapPos);
         racing.nextdest = Comp<MapObject>("Next Checkpoint Marker", map.mapPos);
         foreach (MapObject marker in new[] { racing.dest, racing.nextdest })
@@ -350,7 +356,7 @@ public static class Scenes
 
         MissitionsMaster mission = Comp<MissitionsMaster>("Missition", null, false);
         mission.gameObject.tag = "GameAudio";
-        Audio(mission.gameObject, Clip("arrived", 1));
+        Audio(mission.gameObject, Clip("arrived", 3));
         mission.tagetViewer = Comp<MapObject>("Destination Marker", map.mapPos);
         mission.tagetViewer.gameObject.AddComponent<Image>();
         mission.sources = Go("Sources", mission.transform).transform;
@@ -363,7 +369,7 @@ public static class Scenes
         timer.miniTimeText = Comp<Text>("Timer Tenths", timer.transform);
         mission.TimeViewer = timer.gameObject;
         mission.dingding = Comp<DingDing>("DingDing", mission.transform);
-        Audio(mission.dingding.gameObject, Clip("ding", 1));
+        Audio(mission.dingding.gameObject, Clip("ding", 3));
 
         WayPointMaster traffic = Comp<WayPointMaster>("AI Traffic", null, false);
         state.aITraffic = traffic.gameObject;

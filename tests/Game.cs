@@ -16,6 +16,8 @@ public abstract class Game
         EngineHost.frameTime = 0.02f;
         EngineHost.Reset(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
         UniAndroidPermission.granted = false;
+        Screen.width = 1280;
+        Screen.height = 800;
         Scenes.Register();
         if (launch)
             Launch();
@@ -64,7 +66,7 @@ public abstract class Game
     protected static void Drive(float x, float z)
     {
         RCC_Camera.instance.playerCar.position = new Vector3(x, 0.6f, z);
-        Run(1);
+        Run(0.2f);
     }
 
     protected static bool Active(string name) { return Find(name).activeInHierarchy; }
