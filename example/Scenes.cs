@@ -334,8 +334,8 @@ public static class Scenes
         foreach (MapObject marker in new[] { racing.dest, racing.nextdest })
         {
             marker.gameObject.AddComponent<Image>();
-            marker.test = 60;
-            marker.distance = 60;
+            marker.test = 30;
+            marker.distance = 30;
         }
         racing.RankViewer = rank;
         racing.waysParent = Go("Routes", racing.transform).transform;
