@@ -374,17 +374,11 @@ public static class Scenes
         WayPointMaster traffic = Comp<WayPointMaster>("AI Traffic", null, false);
         state.aITraffic = traffic.gameObject;
         traffic.maxCars = 3;
-        traffic.cars = new CALVIRIO_AITraffic[4];
-        for (int i = 0; i < traffic.cars.Length; i++)
-            traffic.cars[i] = Comp<CALVIRIO_AITraffic>("Traffic Car" + i, null, false);
-        TrafficRoutes(traffic.transform);
+        traffic.cars = Pool<CALVIRIO_AITraffic>("Traffic Car", traffic.transform);
         PoliceMaster police = Comp<PoliceMaster>("Police Traffic", null, false);
         state.policeTraffic = police.gameObject;
         police.maxCars = 3;
-        police.cars = new ILP_AIPolice[4];
-        for (int i = 0; i < police.cars.Length; i++)
-            police.cars[i] = Comp<ILP_AIPolice>("Police Car" + i, null, false);
-        TrafficRoutes(police.transform);
+        police.cars = Pool<ILP_AIPolice>("Police Car", police.transform);
         state.racing = racing;
         state.missition = mission;
 
@@ -426,6 +420,16 @@ public static class Scenes
     {
         RCC_AIWaypointsContainer route = Comp<RCC_AIWaypointsContainer>(name, parent);
         route.waypoints.AddRange(Points("Waypoint", route.transform, points));
+    }
+
+    /// <summary>Four pooled cars, waiting inactive, and the master's routes.</summary>
+    static T[] Pool<T>(string name, Transform master) where T : Component
+    {
+        var cars = new T[4];
+        for (int i = 0; i < cars.Length; i++)
+            cars[i] = Comp<T>(name + i, null, false);
+        TrafficRoutes(master);
+        return cars;
     }
 
     /// <summary>Waypoints 90 away from the first two sources, where traffic appears.</summary>

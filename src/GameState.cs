@@ -57,8 +57,9 @@ public class GameState : MonoBehaviour
         foreach (GameObject g in playerCars)
         {
             CarBasicInfo cbi = g.GetComponent<CarBasicInfo>();
-            g.SetActive(cbi.nameId == nameId);
-            if (cbi.nameId != nameId)
+            bool chosen = cbi.nameId == nameId;
+            g.SetActive(chosen);
+            if (!chosen)
                 continue;
             Car car = new Car();
             car.Load(nameId);

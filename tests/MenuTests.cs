@@ -53,6 +53,7 @@ public class MenuTests : Game
         Run(0.1f);
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(2, PlayerPrefs.GetInt("diff"));
+        Assert.Equal("Menu", PlayerPrefs.GetString("Scene"));
         Assert.True(RacingMaster.instance.gameObject.activeInHierarchy);
         GameState.instanse.GarageBtn();
         Run(0.1f);
