@@ -419,10 +419,7 @@ namespace UnityEngine
         internal static void Wake(GameObject g)
         {
             foreach (MonoBehaviour mb in Tree(g).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
-                if (pendingWake != null)
-                    pendingWake.Add(mb);
-                else
-                    WakeOne(mb);
+                OnAdded(mb);
         }
 
         static void WakeOne(MonoBehaviour mb)

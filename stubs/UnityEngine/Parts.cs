@@ -254,6 +254,15 @@ namespace UnityEngine.Events
         readonly List<Action<T>> listeners = new List<Action<T>>();
         public void AddListener(Action<T> call) { listeners.Add(call); }
         public void Invoke(T arg) { foreach (Action<T> call in listeners.ToList()) call(arg); }
+
+        /// <summary>Sets the field and calls the listeners, only when the value changes.</summary>
+        internal void Change(ref T field, T value)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            Invoke(value);
+        }
     }
 }
 
@@ -284,13 +293,7 @@ namespace UnityEngine.UI
         public float value
         {
             get { return current; }
-            set
-            {
-                if (current == value)
-                    return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
+            set { onValueChanged.Change(ref current, value); }
         }
     }
 
@@ -305,13 +308,7 @@ namespace UnityEngine.UI
         public string text
         {
             get { return current; }
-            set
-            {
-                if (current == value)
-                    return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
+            set { onValueChanged.Change(ref current, value); }
         }
 
         public void ActivateInputField() { isFocused = true; }
