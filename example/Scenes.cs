@@ -340,7 +340,8 @@ public static class Scenes
         racing.RankViewer = rank;
         racing.waysParent = Go("Routes", racing.transform).transform;
         Route("Route0", racing.waysParent, V(0, 0), V(0, 100), V(100, 100), V(100, 200));
-        Route("Route1", racing.waysParent, V(0, 0), V(-100, 0), V(-100, 100), V(-200, 100));
+        // Both routes head north from the grid, which lies along the world axes behind waypoint 0.
+        Route("Route1", racing.waysParent, V(0, 0), V(-50, 100), V(-150, 100), V(-150, 200));
         racing.carsAI = new GameObject[4];
         for (int i = 0; i < racing.carsAI.Length; i++)
         {

@@ -20,8 +20,8 @@ public class MergeLables : MonoBehaviour
 
     /// <summary>
     /// Blends the watermark over the top rows of the background, in place, using the watermark's
-    /// alpha. The background must be readable and at least as wide as the watermark, and the
-    /// background itself is returned modified.
+    /// alpha, over the watermark's width from the left edge. The background must be readable, and
+    /// the background itself is returned modified.
     /// </summary>
     public Texture2D AddWatermark(Texture2D background, Texture2D watermark)
     {
@@ -30,7 +30,7 @@ public class MergeLables : MonoBehaviour
         // 255.
         int yOffs = background.height - watermark.height;
 
-        for (int x = xOffs; x < background.width; x++)
+        for (int x = xOffs; x < background.width && x < xOffs + watermark.width; x++)
             for (int y = yOffs; y < background.height; y++)
             {
                 Color bgColor = background.GetPixel(x, y);

@@ -29,7 +29,7 @@ public class MissitionsMaster : MonoBehaviour {
     public void FreeRiding()
     {
         // Picks only a start point; no destination or timer is set here.
-        source = sources.GetChild(Random.Range(0, sources.GetChildCount() - 1));
+        source = sources.GetChild(Random.Range(0, sources.GetChildCount()));
         SetCar();
     }
     void Update () {
@@ -81,12 +81,12 @@ public class MissitionsMaster : MonoBehaviour {
     }
     public void SetMissiton()
     {
-        destination = destinations.GetChild(Random.Range(0, destinations.GetChildCount() - 1));
+        destination = destinations.GetChild(Random.Range(0, destinations.GetChildCount()));
         // Retries until a source is farther than minDistance from the destination; if no source
         // qualifies, this never exits.
         while (true)
         {
-            source = sources.GetChild(Random.Range(0, sources.GetChildCount() - 1));
+            source = sources.GetChild(Random.Range(0, sources.GetChildCount()));
             if ((source.position - destination.position).magnitude > minDistance)
                 break;
 

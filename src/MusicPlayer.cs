@@ -156,12 +156,12 @@ public class MusicPlayer : MonoBehaviour
     }
     void PlayAudio(AudioClip c)
     {
+        source.clip = c;
         if (isPlaying == false)
             return;
         if (Application.loadedLevel != 2)
             return;
 
-        source.clip = c;
         source.Play();
     }
 
@@ -219,8 +219,8 @@ public class MusicPlayer : MonoBehaviour
             isLoadig = true;
             WWW www = new WWW("file:///" + path);
             clip = www.GetAudioClip(true);
-            // Waits frame by frame until the streamed clip can start.
-            while (!clip.isReadyToPlay)                
+            // Waits frame by frame until the streamed clip can start, or its load has failed.
+            while (!clip.isReadyToPlay && string.IsNullOrEmpty(www.error))
                 yield return www;
 
             clip.name = Path.GetFileName(path);

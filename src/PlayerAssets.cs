@@ -14,10 +14,7 @@ public class PlayerAssets : MonoBehaviour {
     public const string Engine = "engine";
     public const string Gear = "gear";
     public const string Weight = "weight";
-    /// <summary>
-    /// Tire shares the "key" pref with KEY, so both names read and write the same value.
-    /// </summary>
-    public const string Tire = "key";
+    public const string Tire = "tire";
     public const string Fuel = "fuel";
     public const string Steering = "steering";
     /// <summary>

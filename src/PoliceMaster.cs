@@ -14,7 +14,7 @@ public class PoliceMaster : MonoBehaviour {
     float timer;
     public float rate = 5;
     public float distanceToCollect = 100;
-    public float maxDistanceToSet=120;
+    public float maxDistanceToSet=100;
     public float minDistanceToSet = 80;
     public float distanceBetweenPoint = 50;
     public int maxCars = 10;
@@ -71,7 +71,7 @@ public class PoliceMaster : MonoBehaviour {
             var w = allWayPoints[i];
             float d = (w.position - RCC_Camera.instance.playerCar.transform.position).magnitude;
             // Only waypoints between minDistanceToSet and maxDistanceToSet from the player, e.g.
-            // 80 to 120, are candidates.
+            // 80 to 100, are candidates.
             if (d < maxDistanceToSet && d > minDistanceToSet)
             {
                 bool isAvailable = false;
@@ -95,7 +95,7 @@ public class PoliceMaster : MonoBehaviour {
         while (availablepoints.Count > 0 && carsQueue.Count>cars.Length-maxCars)
         {
             var car = carsQueue.Dequeue();
-            var p = availablepoints[Random.Range(0, availablepoints.Count - 1)];
+            var p = availablepoints[Random.Range(0, availablepoints.Count)];
             // Removing the chosen point keeps two cars off one point in the same pass.
             availablepoints.Remove(p);
             InitCar(p,car);
@@ -104,7 +104,7 @@ public class PoliceMaster : MonoBehaviour {
     void InitCar(Transform point,ILP_AIPolice car )
     {
         car.transform.position = point.transform.position;
-        car.transform.rotation = UnityEngine.Quaternion.LookRotation(RCC_Camera.instance._playerCar.transform.position);
+        car.transform.rotation = UnityEngine.Quaternion.LookRotation(RCC_Camera.instance._playerCar.transform.position - point.transform.position);
         car.Point = point;
         var pathPoints = point.transform.parent.GetComponent<RCC_AIWaypointsContainer>();
 

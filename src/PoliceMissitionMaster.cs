@@ -44,7 +44,7 @@ public class PoliceMissitionMaster : MonoBehaviour {
             ways.Add(((Transform)w).GetComponent<RCC_AIWaypointsContainer>());
         }
 
-        int selectedIndex = Random.Range(0, ways.Count - 1);
+        int selectedIndex = Random.Range(0, ways.Count);
         selectedWay = ways[selectedIndex];
 
         SetMap();

@@ -20,6 +20,10 @@ public class RacingViewObject : MonoBehaviour
                 return;
             }
         }
+        else if (type != Type.destMode)
+        {
+            return;
+        }
         switch (type)
         {
             case Type.dest:

@@ -164,9 +164,8 @@ public class RewardItem : MonoBehaviour {
 		case 7:
 			PlayerAssets.Add(PlayerAssets.Steering, count);
 			break;
-		// Tire rewards are stored under the KEY pref.
 		case 8:
-			PlayerAssets.Add(PlayerAssets.KEY, count);
+			PlayerAssets.Add(PlayerAssets.Tire, count);
 			break;
 		case 9:
 			PlayerAssets.Add(PlayerAssets.Weight, count);

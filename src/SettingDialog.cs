@@ -67,12 +67,12 @@ public class SettingDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles the saved flag, where a missing key counts as off. The live camera is only changed
-    /// if it exists.
+    /// Toggles the saved flag, where a missing key counts as on, as SetSetting reads it. The live
+    /// camera is only changed if it exists.
     /// </summary>
     public void SetCameraShake()
     {
-        bool i = PlayerPrefs.GetInt(CameraShake) == 1;
+        bool i = PlayerPrefs.GetInt(CameraShake, 1) == 1;
         if (i)
         {
             PlayerPrefs.SetInt(CameraShake, 0);

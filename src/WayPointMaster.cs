@@ -14,7 +14,7 @@ public class WayPointMaster : MonoBehaviour
     Queue<CALVIRIO_AITraffic> carsQueue;
     public float rate = 5;
     public float distanceToCollect = 100;
-    public float maxDistanceToSet = 120;
+    public float maxDistanceToSet = 100;
     public float minDistanceToSet = 80;
     public float distanceBetweenPoint = 50;
     public int maxCars = 10;
@@ -70,8 +70,7 @@ public class WayPointMaster : MonoBehaviour
         for (int i = 0; i < allWayPoints.Count; i++)
         {
             float distance = (allWayPoints[i].position - RCC_Camera.instance.playerCar.transform.position).magnitude;
-            // Spawns fall between 80 and 120 units, beyond the 100-unit collect distance only on
-            // the far side, so some may be recycled right away.
+            // Spawns fall between 80 and 100 units, within the 100-unit collect distance.
             if (distance < maxDistanceToSet && distance > minDistanceToSet)
             {
                 bool done = false;
@@ -95,7 +94,7 @@ public class WayPointMaster : MonoBehaviour
         while (choosePoints.Count > 0 && carsQueue.Count > cars.Length - maxCars)
         {
             CALVIRIO_AITraffic car = carsQueue.Dequeue();
-            Transform point = choosePoints[Random.Range(0, choosePoints.Count-1)];
+            Transform point = choosePoints[Random.Range(0, choosePoints.Count)];
             choosePoints.Remove(point);
             InitCar(point, car);
         }

@@ -8,11 +8,18 @@ public class GamePlayTests : Game
 {
     static GameState State { get { return GameState.instanse; } }
 
+    /// <summary>Drives to that waypoint of the route the race picked.</summary>
+    static void DriveTo(int waypoint)
+    {
+        Vector3 p = RacingMaster.instance.selectedWay.waypoints[waypoint].position;
+        Drive(p.x, p.z);
+    }
+
     static void FinishRace()
     {
-        Drive(0, 100);
-        Drive(100, 100);
-        Drive(100, 200);
+        DriveTo(1);
+        DriveTo(2);
+        DriveTo(3);
     }
 
     [Fact]
@@ -52,14 +59,14 @@ public class GamePlayTests : Game
             Assert.True(ai.limitSpeed && ai.maximumSpeed >= 70 && ai.maximumSpeed < 100 && ai.waypointsContainer == race.selectedWay));
         Assert.Equal(new Vector3(-3.5f, 0.6f, -3.5f), RCC_Camera.instance.playerCar.position);
         Assert.Equal("3 I 4", Find<Text>("Rank").text);
-        Drive(0, 100);
+        DriveTo(1);
         Assert.Equal(2, race.PlayerCurrentWayPoint);
         Assert.True(Find<AudioSource>("Racing").isPlaying);
         Assert.Same(race.selectedWay.waypoints[2], race.dest.p);
         Assert.Same(race.selectedWay.waypoints[3], race.nextdest.p);
-        Drive(100, 100);
+        DriveTo(2);
         Assert.Null(race.nextdest.p);
-        Drive(100, 200);
+        DriveTo(3);
         Assert.True(State.gameEnded);
         Assert.True(Active("Race Over View"));
         Assert.Equal("1 I 4", Find<Text>("Rank").text);
@@ -68,6 +75,21 @@ public class GamePlayTests : Game
         Assert.Equal(4, RewardController.instance.chances);
         Assert.Equal(8, Find("Cards").transform.childCount);
         NoErrors();
+    }
+
+    [Fact]
+    public void ARaceCanTakeEachRoute()
+    {
+        Random.InitState(1);
+        StartGame(0);
+        var routes = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 12; i++)
+        {
+            routes.Add(RacingMaster.instance.selectedWay.name);
+            State.ResetBtn();
+            Run(4);
+        }
+        Assert.Equal(new[] { "Route0", "Route1" }, routes.OrderBy(r => r));
     }
 
     [Theory]

@@ -174,9 +174,11 @@ public class GarageTests : Game
         Buy();
         PlayerAssets.Add(PlayerAssets.Monday, 10000);
         PlayerAssets.Add(part, PowerManager.Need(1 + 4));
+        float keys = PlayerAssets.Add(PlayerAssets.KEY, 1);
         Garage.Upgrade(type);
         Assert.Equal(1, ObscuredPrefs.GetInt(levelKey + "car1"));
         Assert.Equal(0, PlayerAssets.GetValue(part));
+        Assert.Equal(keys, PlayerAssets.GetValue(PlayerAssets.KEY));
         Assert.Equal(12000 - 11 * 250, PlayerAssets.GetValue(PlayerAssets.Monday));
     }
 

@@ -114,6 +114,8 @@ public class MenuTests : Game
         Find<Slider>("Music Volume").value = 0.2f;
         Find<Slider>("Sfx Volume").value = 0.7f;
         settings.SetCameraShake();
+        Assert.Equal(0, PlayerPrefs.GetInt(SettingDialog.CameraShake));
+        settings.SetCameraShake();
         Assert.Equal(1, PlayerPrefs.GetInt(SettingDialog.CameraShake));
         settings.SetCameraShake();
         settings.SetSteerType(SteerTypeSelector.Steer_wheel);
@@ -146,14 +148,15 @@ public class MenuTests : Game
     {
         MergeLables merge = Find<MergeLables>("MergeLables");
         Assert.Same(merge.tex1, merge.test.material.mainTexture);
-        var background = new Texture2D(2, 3);
-        background.SetPixels(Enumerable.Repeat(new Color(1, 1, 1), 6).ToArray());
+        var background = new Texture2D(3, 3);
+        background.SetPixels(Enumerable.Repeat(new Color(1, 1, 1), 9).ToArray());
         var watermark = new Texture2D(2, 1);
-        watermark.SetPixel(0, 0, new Color(1, 0, 0, 1));
-        watermark.SetPixel(1, 0, new Color(0, 0, 1, 0));
+        watermark.SetPixel(0, 0, new Color(0, 0, 1, 0));
+        watermark.SetPixel(1, 0, new Color(1, 0, 0, 1));
         merge.AddWatermark(background, watermark);
-        Assert.Equal("#FF0000FF", Hex(background.GetPixel(0, 2)));
-        Assert.Equal("#FFFFFFFF", Hex(background.GetPixel(1, 2)));
-        Assert.Equal("#FFFFFFFF", Hex(background.GetPixel(0, 1)));
+        Assert.Equal("#FFFFFFFF", Hex(background.GetPixel(0, 2)));
+        Assert.Equal("#FF0000FF", Hex(background.GetPixel(1, 2)));
+        Assert.Equal("#FFFFFFFF", Hex(background.GetPixel(2, 2)));
+        Assert.Equal("#FFFFFFFF", Hex(background.GetPixel(1, 1)));
     }
 }

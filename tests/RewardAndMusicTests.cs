@@ -37,6 +37,11 @@ public class RewardTests : Game
         Box.CreateBox(RewardController.NORM_BOX_9, 2);
         Run(0.1f);
         Assert.Equal(8, Find("Cards").transform.childCount);
+        float keys = PlayerAssets.GetValue(PlayerAssets.KEY);
+        Card(0).Init(RewardItem.TIRE, 3);
+        Card(0).pay();
+        Assert.Equal(3, PlayerAssets.GetValue(PlayerAssets.Tire));
+        Assert.Equal(keys, PlayerAssets.GetValue(PlayerAssets.KEY));
         GameState.instanse.GarageBtn();
         Run(1.5f);
         Garage.Upgrade(GarageController.Engine);
@@ -93,13 +98,21 @@ public class MusicTests : Game
 
     static AudioSource Source { get { return MusicPlayer.instance.source; } }
 
-    /// <summary>Runs the game in a folder whose "C://music/" (the editor's music folder) holds these WAV files.</summary>
+    /// <summary>
+    /// Runs the game in a folder whose "C://music/" (the editor's music folder) holds these WAV
+    /// files; an .ogg track there is not audio.
+    /// </summary>
     static void InFolder(Action test, params string[] tracks)
     {
         string old = Environment.CurrentDirectory;
         string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "music-" + Guid.NewGuid(), "C:", "music")).FullName;
         foreach (string track in tracks)
         {
+            if (track.EndsWith(".ogg"))
+            {
+                File.WriteAllText(Path.Combine(dir, track), "not audio");
+                continue;
+            }
             var wav = new BinaryWriter(File.Create(Path.Combine(dir, track)));
             wav.Write("RIFF".ToCharArray()); wav.Write(36 + 80000); wav.Write("WAVEfmt ".ToCharArray());
             wav.Write(16); wav.Write((short)1); wav.Write((short)1); wav.Write(8000); wav.Write(8000);
@@ -142,6 +155,32 @@ public class MusicTests : Game
         Assert.True(Source.isPlaying && Active("Stop Icon"));
         Assert.Equal("default music", Source.clip.name);
         NoErrors();
+    }
+
+    [Fact]
+    public void MusicSavedOffStaysOffInGamePlayUntilThePauseDialogPlaysIt()
+    {
+        PlayerPrefs.SetInt("Music", 0);
+        Launch();
+        StartGame(3);
+        Assert.False(Source.isPlaying);
+        PauseDialogController.instance.PlayOrStopMusic();
+        Run(0.1f);
+        Assert.True(Source.isPlaying);
+        Assert.Equal("default music", Find<Text>("Music Name").text);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ATrackThatFailsToLoadIsPassedOver()
+    {
+        InFolder(() =>
+        {
+            Run(12);
+            Assert.Equal("a.wav", Source.clip.name);
+            Assert.True(Source.isPlaying);
+            NoErrors();
+        }, "a.wav", "bad.ogg");
     }
 
     [Fact]

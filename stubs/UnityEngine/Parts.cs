@@ -160,10 +160,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads a "file:///" address; a WAV file's clip gets its length from the header.</summary>
+    /// <summary>
+    /// Reads a "file:///" address; a WAV file's clip gets its length from the header. Any other
+    /// file fails to decode: error is set and its clip never gets ready to play.
+    /// </summary>
     public class WWW
     {
         readonly string path;
+        public string error;
 
         public WWW(string url) { path = url.StartsWith("file:///") ? url.Substring("file:///".Length) : url; }
 
@@ -182,6 +186,11 @@ namespace UnityEngine
                     clip.length = (float)BitConverter.ToInt32(bytes, i + 4) / byteRate;
                     break;
                 }
+            }
+            if (clip.length == 0)
+            {
+                error = "Cannot decode " + clip.name;
+                clip.isReadyToPlay = false;
             }
             return clip;
         }
