@@ -8,8 +8,8 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class GameState : MonoBehaviour
 {
     public static GameState instanse;
-    public CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat nos = 200;
-    public CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat maxNos = 200;
+    public ObscuredFloat nos = 200;
+    public ObscuredFloat maxNos = 200;
     public int gameType = 0;
     float time_to_show_ads = 60;
     public const int GAME_RACING = 0;

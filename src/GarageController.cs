@@ -290,9 +290,9 @@ public class GarageController : MonoBehaviour {
     /// </summary>
     public void BuySelectedCar() {
         CarBasicInfo cbi = cars[selectedCarId].GetComponent<CarBasicInfo>();
-        bool enoughtmoney = UpdateCarView.CheckValue("exhastflameColor", (ObscuredFloat)cbi.cashCost) &&
-                                    UpdateCarView.CheckValue("chargeView", (ObscuredFloat)cbi.keyCost) &&
-                                    UpdateCarView.CheckValue("lightUnderCar", (ObscuredFloat)cbi.geoCost);
+        bool enoughtmoney = UpdateCarView.CheckValue("exhastflameColor", cbi.cashCost) &&
+                                    UpdateCarView.CheckValue("chargeView", cbi.keyCost) &&
+                                    UpdateCarView.CheckValue("lightUnderCar", cbi.geoCost);
         // Already owned, so this does nothing and the enough-money check above has no effect.
         if (selectedCar.hasCar) {
             return;
@@ -302,9 +302,9 @@ public class GarageController : MonoBehaviour {
                 MiniDialogsController.instance.Open(0);
                 Debug.Log("not enought money");
             } else {
-                UpdateCarView.ChangeDown("exhastflameColor", (ObscuredFloat)cbi.cashCost);
-                UpdateCarView.ChangeDown("chargeView", (ObscuredFloat)cbi.keyCost);
-                UpdateCarView.ChangeDown("lightUnderCar", (ObscuredFloat)cbi.geoCost);
+                UpdateCarView.ChangeDown("exhastflameColor", cbi.cashCost);
+                UpdateCarView.ChangeDown("chargeView", cbi.keyCost);
+                UpdateCarView.ChangeDown("lightUnderCar", cbi.geoCost);
                 // On first purchase, the car's starting look is read back from its materials, so
                 // the saved defaults match the model.
                 selectedCar.hasCar = true;
@@ -353,21 +353,21 @@ public class GarageController : MonoBehaviour {
     /// Otherwise the mini dialog opens and nothing is saved.
     /// </summary>
     public void SaveGeometry(float cost) {
-        if (!UpdateCarView.CheckValue("lightUnderCar", (ObscuredFloat)cost)) {
+        if (!UpdateCarView.CheckValue("lightUnderCar", cost)) {
             MiniDialogsController.instance.Open(0);
             return;
         }
-        UpdateCarView.ChangeDown("lightUnderCar", (ObscuredFloat)cost);
+        UpdateCarView.ChangeDown("lightUnderCar", cost);
         selectedCar.Save();
         MenuController.instance.BackToSportiongMenu();
     }
 
     public void SaveCash(float cost) {
-        if (!UpdateCarView.CheckValue("exhastflameColor", (ObscuredFloat)cost)) {
+        if (!UpdateCarView.CheckValue("exhastflameColor", cost)) {
             MiniDialogsController.instance.Open(0);
             return;
         }
-        UpdateCarView.ChangeDown("exhastflameColor", (ObscuredFloat)cost);
+        UpdateCarView.ChangeDown("exhastflameColor", cost);
         selectedCar.Save();
         MenuController.instance.BackToSportiongMenu();
     }
@@ -424,79 +424,79 @@ public class GarageController : MonoBehaviour {
         bool enough = false;
         switch (type) {
             case NOS:
-                enough = UpdateCarView.CheckValue("hood", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("hood", priceKey);
                 break;
             case Turbo:
-                enough = UpdateCarView.CheckValue("rim", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("rim", priceKey);
                 break;
             case Exhaust:
-                enough = UpdateCarView.CheckValue("glass", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("glass", priceKey);
                 break;
             case Brake:
-                enough = UpdateCarView.CheckValue("tire", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("tire", priceKey);
                 break;
             case Engine:
-                enough = UpdateCarView.CheckValue("spoiler", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("spoiler", priceKey);
                 break;
             case Gear:
-                enough = UpdateCarView.CheckValue("engine", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("engine", priceKey);
                 break;
             case Steering:
-                enough = UpdateCarView.CheckValue("dashboard", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("dashboard", priceKey);
                 break;
             case Weight:
-                enough = UpdateCarView.CheckValue("plate", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("plate", priceKey);
                 break;
             case Tire:
-                enough = UpdateCarView.CheckValue("color", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("color", priceKey);
                 break;
             case Fuel:
-                enough = UpdateCarView.CheckValue("lable", (ObscuredFloat)priceKey);
+                enough = UpdateCarView.CheckValue("lable", priceKey);
                 break;
         }
         // Both currencies are checked before either is charged. An unknown type leaves enough
         // false and falls to the dialog.
-        if (enough && UpdateCarView.CheckValue("exhastflameColor", (ObscuredFloat)priceCash)) {
-            UpdateCarView.ChangeDown("exhastflameColor", (ObscuredFloat)priceCash);
+        if (enough && UpdateCarView.CheckValue("exhastflameColor", priceCash)) {
+            UpdateCarView.ChangeDown("exhastflameColor", priceCash);
             switch (type) {
                 case NOS:
-                    UpdateCarView.ChangeDown("hood", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("hood", priceKey);
                     selectedCar.nOSLevel++;
                     break;
                 case Turbo:
-                    UpdateCarView.ChangeDown("rim", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("rim", priceKey);
                     selectedCar.turboLevel++;
                     break;
                 case Exhaust:
-                    UpdateCarView.ChangeDown("glass", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("glass", priceKey);
                     selectedCar.exhaustLevel++;
                     break;
                 case Brake:
-                    UpdateCarView.ChangeDown("tire", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("tire", priceKey);
                     selectedCar.brakeLevel++;
                     break;
                 case Engine:
-                    UpdateCarView.ChangeDown("spoiler", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("spoiler", priceKey);
                     selectedCar.engineLevel++;
                     break;
                 case Gear:
-                    UpdateCarView.ChangeDown("engine", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("engine", priceKey);
                     selectedCar.gearLevel++;
                     break;
                 case Steering:
-                    UpdateCarView.ChangeDown("dashboard", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("dashboard", priceKey);
                     selectedCar.steeringLevel++;
                     break;
                 case Weight:
-                    UpdateCarView.ChangeDown("plate", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("plate", priceKey);
                     selectedCar.weightLevel++;
                     break;
                 case Tire:
-                    UpdateCarView.ChangeDown("color", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("color", priceKey);
                     selectedCar.wheelsLevel++;
                     break;
                 case Fuel:
-                    UpdateCarView.ChangeDown("lable", (ObscuredFloat)priceKey);
+                    UpdateCarView.ChangeDown("lable", priceKey);
                     selectedCar.fuelLevel++;
                     break;
             }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class NOSColor : MonoBehaviour {
     public Color32 normal;
@@ -10,11 +11,11 @@ public class NOSColor : MonoBehaviour {
         // Normal color while any nos is left, highlight at zero or below.
         if (GameState.instanse.nos >0)
         {
-            GetComponent<UnityEngine.UI.Image>().color = normal;
+            GetComponent<Image>().color = normal;
         }
         else
         {
-            GetComponent<UnityEngine.UI.Image>().color = highlight;
+            GetComponent<Image>().color = highlight;
         }
 	}
 }

@@ -9,6 +9,6 @@ public class NOSViwer : MonoBehaviour
     void Update()
     {
         // Fraction of boost left, from 0 to 1. maxNos must not be zero.
-        fill.fillAmount = (float)GameState.instanse.nos / (float)GameState.instanse.maxNos;
+        fill.fillAmount = GameState.instanse.nos / GameState.instanse.maxNos;
     }
 }

@@ -104,7 +104,7 @@ public class PoliceMaster : MonoBehaviour {
     void InitCar(Transform point,ILP_AIPolice car )
     {
         car.transform.position = point.transform.position;
-        car.transform.rotation = UnityEngine.Quaternion.LookRotation(RCC_Camera.instance._playerCar.transform.position - point.transform.position);
+        car.transform.rotation = Quaternion.LookRotation(RCC_Camera.instance._playerCar.transform.position - point.transform.position);
         car.Point = point;
         var pathPoints = point.transform.parent.GetComponent<RCC_AIWaypointsContainer>();
 

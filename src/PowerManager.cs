@@ -20,16 +20,16 @@ public class PowerManager : MonoBehaviour {
     /// </summary>
     public static float calPower(int type, CarBasicInfo basicCar, Car car, int uptype)
     {
-        int nosL = (int)car.nOSLevel;
-        int turboL = (int)car.turboLevel;
-        int exhaustL = (int)car.exhaustLevel;
-        int brakeL = (int)car.brakeLevel;
-        int engineL = (int)car.engineLevel;
-        int gearL = (int)car.gearLevel;
-        int weightL = (int)car.weightLevel;
-        int wheelsL = (int)car.wheelsLevel;
-        int fuelL = (int)car.fuelLevel;
-        int steeringL = (int)car.steeringLevel;
+        int nosL = car.nOSLevel;
+        int turboL = car.turboLevel;
+        int exhaustL = car.exhaustLevel;
+        int brakeL = car.brakeLevel;
+        int engineL = car.engineLevel;
+        int gearL = car.gearLevel;
+        int weightL = car.weightLevel;
+        int wheelsL = car.wheelsLevel;
+        int fuelL = car.fuelLevel;
+        int steeringL = car.steeringLevel;
 
         switch (uptype)
         {

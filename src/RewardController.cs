@@ -102,7 +102,7 @@ public class RewardController : MonoBehaviour {
 			Destroy(o.gameObject);
 		}
 		for (int i = 0; i < cards.Count; i++) {
-			GameObject g =  Instantiate(SampleItem, itemsParent) as GameObject;
+			GameObject g =  Instantiate(SampleItem, itemsParent);
 			RewardItem item = g.GetComponent<RewardItem>();
 			switch(cards[i])
 			{
