@@ -191,10 +191,8 @@ public class GarageController : MonoBehaviour {
     }
 
     public void SetRimsColor(string color) {
-        float rimMetalic = rimsMetalic.value;
-        selectedCar.rimMetalic = rimMetalic;
-        float rimSmooth = rimsSmooth.value;
-        selectedCar.rimSmooth = rimSmooth;
+        selectedCar.rimMetalic = rimsMetalic.value;
+        selectedCar.rimSmooth = rimsSmooth.value;
         selectedCar.rimColor = color;
         carView.extra.SetRimsColor(selectedCar.rimId, selectedCar.rimColor, selectedCar.rimMetalic, selectedCar.rimSmooth);
     }

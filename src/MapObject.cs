@@ -24,8 +24,6 @@ public class MapObject : MonoBehaviour {
         {
             GetComponent<Image>().enabled = true;
         }
-        Vector3 pla = RCC_Camera.instance.playerCar.transform.position;
-        Vector3 tar=p.transform.position;
         // Local x and z become marker x and y, scaled by 0.512 and negated; e.g. local (100, 0,
         // 50) gives (-51.2, -25.6).
         Vector3 playerPos = new Vector3(RCC_Camera.instance.playerCar.transform.localPosition.x, RCC_Camera.instance. playerCar.transform.localPosition.z, 0) * scaler * -1;

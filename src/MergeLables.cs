@@ -36,7 +36,7 @@ public class MergeLables : MonoBehaviour
                 Color bgColor = background.GetPixel(x, y);
                 Color wmColor = watermark.GetPixel(x - xOffs, y - yOffs);
 
-                Color final_color = Color.Lerp(bgColor, wmColor, wmColor.a / 1.0f);
+                Color final_color = Color.Lerp(bgColor, wmColor, wmColor.a);
 
                 background.SetPixel(x, y, final_color);
             }

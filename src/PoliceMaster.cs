@@ -106,7 +106,6 @@ public class PoliceMaster : MonoBehaviour {
         car.transform.position = point.transform.position;
         car.transform.rotation = Quaternion.LookRotation(RCC_Camera.instance._playerCar.transform.position - point.transform.position);
         car.Point = point;
-        var pathPoints = point.transform.parent.GetComponent<RCC_AIWaypointsContainer>();
 
         car.gameObject.SetActive(true);
         car.isStop = false;
