@@ -105,7 +105,7 @@ public class GameState : MonoBehaviour
     void Update()
     {
         // Interstitials run only in free ride: the first after 60 s, then every 300 s.
-        if (gameType == 3)
+        if (gameType == GAME_FREE_RIDE)
         {
             time_to_show_ads-=Time.deltaTime;
             if (time_to_show_ads < 0)

@@ -255,7 +255,7 @@ public class GarageController : MonoBehaviour {
             selectedCarId -= cars.Length;
         }
         ShowCar(selectedCarId);
-        MenuController.instance.OpenMenu(0);
+        MenuController.instance.OpenMenu(MenuController.Main_Menu);
         audio.Stop();
     }
 
@@ -341,7 +341,7 @@ public class GarageController : MonoBehaviour {
                 // Reloads from the saved data, so ShowCar persists the selection now that the car
                 // is owned.
                 ShowCar(selectedCarId);
-                MenuController.instance.OpenMenu(0);
+                MenuController.instance.OpenMenu(MenuController.Main_Menu);
             }
         }
     }
@@ -499,7 +499,7 @@ public class GarageController : MonoBehaviour {
                     break;
             }
             selectedCar.Save();
-            MenuController.instance.OpenMenu(11);
+            MenuController.instance.OpenMenu(MenuController.Upgrade_Menu);
         } else {
             MiniDialogsController.instance.Open(0);
             return;

@@ -154,8 +154,8 @@ public class MenuController : MonoBehaviour {
     public Transform cameraTransform;
     public CameraPositions[] camPositions;
     /// <summary>
-    /// The index into cameraPositions.positions follows the car's prefab order: 0 plate, 1 rims, 2
-    /// windows, 3 roof, 4 hood, 5 spoiler, 6 height. Other ids leave the camera where it is.
+    /// Each part view moves the camera to that part's position on the car. Other ids leave the
+    /// camera where it is.
     /// </summary>
     public void CloseSportingAndSetCamera(int id)
     {
@@ -166,26 +166,26 @@ public class MenuController : MonoBehaviour {
         switch (id)
         {
             case Sporting_Plate:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[0];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.PLATE];
                 GarageController.instance.OpenPlateField();
                 break;
             case Sporting_Rims:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[1];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.RIMS];
                 break;
             case Sporting_WindowS:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[2];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.WINDOW];
                 break;
             case Sporting_Roof:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[3];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.ROOF];
                 break;
             case Sporting_Hood:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[4];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.HOOD];
                 break;
             case Sporting_Spoiler:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[5];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.SPOILER];
                 break;
             case Sporitng_Height:
-                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[6];
+                p = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarViewController>().cameraPositions.positions[CameraPositions.HEIGHT];
                 break;
         }
         if (p != null)
@@ -258,18 +258,18 @@ public class MenuController : MonoBehaviour {
         switch (id)
         {
             case 3:
-                PlayerPrefs.SetInt("game_type", 3);
+                PlayerPrefs.SetInt("game_type", GameState.GAME_FREE_RIDE);
                 break;
             case 2:
-                PlayerPrefs.SetInt("game_type", 2);
+                PlayerPrefs.SetInt("game_type", GameState.GAME_DESTINATION);
                 break;
             case 1:
-                PlayerPrefs.SetInt("game_type", 1);
+                PlayerPrefs.SetInt("game_type", GameState.GAME_POLICE);
                 break;
             case 4:
                 return;
             case 0:
-                PlayerPrefs.SetInt("game_type", 0);
+                PlayerPrefs.SetInt("game_type", GameState.GAME_RACING);
                 OpenMenu(Diff_Dialog);
                 return;
         }

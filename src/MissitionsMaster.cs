@@ -35,8 +35,8 @@ public class MissitionsMaster : MonoBehaviour {
     void Update () {
 	if(GameState.instanse.gameEnded)
             return;
-        // Game type 3 runs no countdown, so the mission never ends here.
-        if (GameState.instanse.gameType == 3)
+        // Free ride runs no countdown, so the mission never ends here.
+        if (GameState.instanse.gameType == GameState.GAME_FREE_RIDE)
             return;
         timer -= Time.deltaTime;
         CheckGameEnd();
@@ -77,7 +77,7 @@ public class MissitionsMaster : MonoBehaviour {
     {
         // The box is created four seconds after the end view is shown.
         yield return new WaitForSeconds(4);
-        RewardController.instance.CreateBox(0,id);
+        RewardController.instance.CreateBox(RewardController.SMALL_BOX_3,id);
     }
     public void SetMissiton()
     {

@@ -81,16 +81,16 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        RewardController.instance.CreateBox(1, 5+count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 5+count);
                         break;
                     case 1:
 
-                        RewardController.instance.CreateBox(1, 4 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 4 + count);
 
                         break;
                     case 2:
 
-                        RewardController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 3 + count);
                         break;
                   
                 }
@@ -100,16 +100,16 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        RewardController.instance.CreateBox(1, 4 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 4 + count);
                         break;
                     case 1:
 
-                        RewardController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 3 + count);
 
                         break;
                     case 2:
 
-                        RewardController.instance.CreateBox(1, 2 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 2 + count);
                         break;
 
                 }
@@ -120,23 +120,23 @@ public class PoliceMissitionMaster : MonoBehaviour {
                 {
                     case 0:
 
-                        RewardController.instance.CreateBox(1, 3 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 3 + count);
                         break;
                     case 1:
 
-                        RewardController.instance.CreateBox(1, 2 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 2 + count);
 
                         break;
                     case 2:
 
-                        RewardController.instance.CreateBox(1, 1 + count);
+                        RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 1 + count);
                         break;
 
                 }
                 break;
             // Rank 4 gets only the network bonus; any other rank or difficulty creates no box.
             case 4:
-                RewardController.instance.CreateBox(1, 0 + count);
+                RewardController.instance.CreateBox(RewardController.NORM_BOX_9, 0 + count);
                 break;
         }
 

@@ -33,34 +33,34 @@ public class PowerManager : MonoBehaviour {
 
         switch (uptype)
         {
-            case 0:
+            case GarageController.NOS:
                 nosL ++;
                 break;
-            case 1:
+            case GarageController.Turbo:
                 turboL ++;
                 break;
-            case 2:
+            case GarageController.Exhaust:
                 exhaustL ++;
                 break;
-            case 3:
+            case GarageController.Brake:
                 brakeL ++;
                 break;
-            case 4:
+            case GarageController.Engine:
                 engineL ++;
                 break;
-            case 5:
+            case GarageController.Gear:
                 gearL ++;
                 break;
-            case 7:
+            case GarageController.Weight:
                 weightL ++;
                 break;
-            case 8:
+            case GarageController.Tire:
                 wheelsL ++;
                 break;
-            case 9:
+            case GarageController.Fuel:
                 fuelL ++;
                 break;
-            case 6:
+            case GarageController.Steering:
                 steeringL++;
                 break;
         }

@@ -139,47 +139,47 @@ public class RewardItem : MonoBehaviour {
 		RewardController.instance.chances--;
 		switch(type)
 		{
-		case 0:
+		case ADS:
 			// The ads card gives back the chance it used, so it costs nothing to open.
 			RewardController.instance.chances++;
 			break;
-		case 1:
+		case NOS:
 			PlayerAssets.Add(PlayerAssets.NOS, count);
 			break;
-		case 2:
+		case TURBO:
 			PlayerAssets.Add(PlayerAssets.Turbo, count);
 			break;
-		case 3:
+		case EXAUST:
 			PlayerAssets.Add(PlayerAssets.Exhaust, count);
 			break;
-		case 4:
+		case BRAKE:
 			PlayerAssets.Add(PlayerAssets.Brake, count);
 			break;
-		case 5:
+		case ENGINE:
 			PlayerAssets.Add(PlayerAssets.Engine, count);
 			break;
-		case 6:
+		case GEAR:
 			PlayerAssets.Add(PlayerAssets.Gear, count);
 			break;
-		case 7:
+		case STEER:
 			PlayerAssets.Add(PlayerAssets.Steering, count);
 			break;
-		case 8:
+		case TIRE:
 			PlayerAssets.Add(PlayerAssets.Tire, count);
 			break;
-		case 9:
+		case WEIGHT:
 			PlayerAssets.Add(PlayerAssets.Weight, count);
 			break;
-		case 10:
+		case FUEL:
             PlayerAssets.Add(PlayerAssets.Fuel, count);
 			break;
-		case 12:
+		case GEM:
 			PlayerAssets.Add(PlayerAssets.GEM, count);
 			break;
-		case 11:
+		case Monday:
 			PlayerAssets.Add(PlayerAssets.Monday, count);
 			break;
-		case 13:
+		case KEY:
 			PlayerAssets.Add(PlayerAssets.KEY, count);
 			break;
 		}

@@ -16,15 +16,15 @@ public class SetSetting : MonoBehaviour {
     {
         // Maps the three menu options to quality levels 0, 2 and 5, with medium as the default.
         // Any other stored value leaves quality unchanged.
-        switch (PlayerPrefs.GetInt("Grapic", 1))
+        switch (PlayerPrefs.GetInt("Grapic", SettingDialog.Graphic_norm))
         {
-            case 0:
+            case SettingDialog.Graphic_low:
                 QualitySettings.SetQualityLevel(0);
                 break;
-            case 1:
+            case SettingDialog.Graphic_norm:
                 QualitySettings.SetQualityLevel(2);
                 break;
-            case 2:
+            case SettingDialog.Graphic_high:
                 QualitySettings.SetQualityLevel(5);
                 break;
 

@@ -13,7 +13,7 @@ public class SteerTypeSelector : MonoBehaviour {
     /// </summary>
     void LateUpdate()
     {
-        switch(PlayerPrefs.GetInt("steerType", 0))
+        switch(PlayerPrefs.GetInt("steerType", Steer_Arrow))
         {
             case Steer_Arrow :
                 RCC_Settings.Instance.useSteeringWheelForSteering = false;

@@ -46,17 +46,16 @@ public class UpInfoController : MonoBehaviour
     private void UpdateInfo()
     {
         CarBasicInfo cb = GarageController.instance.cars[GarageController.instance.selectedCarId].GetComponent<CarBasicInfo>();
-        // Stat indices run speed 0, power 1, control 2 and nos 3. Passing -1 gives current stats,
-        // and upView gives stats after that upgrade.
-        float speed_current = PowerManager.calPower(0, cb, GarageController.instance.selectedCar, -1);
-        float power_current = PowerManager.calPower(1, cb, GarageController.instance.selectedCar, -1);
-        float controll_current = PowerManager.calPower(2, cb, GarageController.instance.selectedCar, -1);
-        float nos_current = PowerManager.calPower(3, cb, GarageController.instance.selectedCar, -1);
+        // Passing -1 gives current stats, and upView gives stats after that upgrade.
+        float speed_current = PowerManager.calPower(PowerManager.Speed, cb, GarageController.instance.selectedCar, -1);
+        float power_current = PowerManager.calPower(PowerManager.Acceleration, cb, GarageController.instance.selectedCar, -1);
+        float controll_current = PowerManager.calPower(PowerManager.Controll, cb, GarageController.instance.selectedCar, -1);
+        float nos_current = PowerManager.calPower(PowerManager.NOS, cb, GarageController.instance.selectedCar, -1);
 
-        float speed_after = PowerManager.calPower(0, cb, GarageController.instance.selectedCar, upView);
-        float power_after = PowerManager.calPower(1, cb, GarageController.instance.selectedCar, upView);
-        float controll_after = PowerManager.calPower(2, cb, GarageController.instance.selectedCar, upView);
-        float nos_after = PowerManager.calPower(3, cb, GarageController.instance.selectedCar, upView);
+        float speed_after = PowerManager.calPower(PowerManager.Speed, cb, GarageController.instance.selectedCar, upView);
+        float power_after = PowerManager.calPower(PowerManager.Acceleration, cb, GarageController.instance.selectedCar, upView);
+        float controll_after = PowerManager.calPower(PowerManager.Controll, cb, GarageController.instance.selectedCar, upView);
+        float nos_after = PowerManager.calPower(PowerManager.NOS, cb, GarageController.instance.selectedCar, upView);
 
         float speed_up = speed_after - speed_current;
         float power_up = power_after - power_current;
@@ -67,7 +66,7 @@ public class UpInfoController : MonoBehaviour
         speed_text_up.text = "+" + speed_up;
         // Bar shows the value after the upgrade against a fixed maximum. For example, speed 240
         // fills half of 480.
-        speed_fill.fillAmount = speed_after / 480f;
+        speed_fill.fillAmount = speed_after / PowerManager.MaxSpeedValue;
 
         // A zero gain hides the "+" label and keeps the normal colour, so only stats that rise are
         // highlighted.
@@ -80,7 +79,7 @@ public class UpInfoController : MonoBehaviour
 
         power_text.text = power_current + string.Empty;
         power_text_up.text = "+" + power_up;
-        power_fill.fillAmount = power_after / 7000f;
+        power_fill.fillAmount = power_after / PowerManager.MaxAccelerationValue;
 
         if (power_up == 0) {
             power_text_up.text = string.Empty;
@@ -91,7 +90,7 @@ public class UpInfoController : MonoBehaviour
 
         controll_text.text = controll_current + string.Empty;
         controll_text_up.text = "+" + controll_up;
-        controll_fill.fillAmount = controll_after / 100f;
+        controll_fill.fillAmount = controll_after / PowerManager.MaxcontrollValue;
 
         if (controll_up == 0) {
             controll_text_up.text = string.Empty;
@@ -102,7 +101,7 @@ public class UpInfoController : MonoBehaviour
 
         nos_text.text = nos_current + string.Empty;
         nos_text_up.text = "+" + nos_up;
-        nos_fill.fillAmount = nos_after / 2400f;
+        nos_fill.fillAmount = nos_after / PowerManager.MaxNOSValue;
 
         if (nos_up == 0) {
             nos_text_up.text = string.Empty;
