@@ -380,7 +380,7 @@ public class GarageController : MonoBehaviour {
     /// </summary>
     public void Upgrade(int type) {
         Debug.Log("up " + type);
-        int charge = cars[selectedCarId].GetComponent<CarBasicInfo>().class_id;
+        int carClass = cars[selectedCarId].GetComponent<CarBasicInfo>().class_id;
         int level = 0;
         switch (type) {
             case NOS:
@@ -416,7 +416,7 @@ public class GarageController : MonoBehaviour {
         }
         // Example: level 2 on class 1 gives PowerManager.Need(7). The cash price is always 250
         // times that key price.
-        int powerUpgrade = level+charge+4;
+        int powerUpgrade = level+carClass+4;
         float priceKey = PowerManager.Need(powerUpgrade);
         float priceCash = priceKey * 250;
         bool enough = false;

@@ -197,18 +197,18 @@ public class MenuController : MonoBehaviour {
     }
 
     Coroutine cameraMove;
-    void MoveCamera(Transform objectToMove, Transform p, float speed, bool icb)
+    void MoveCamera(Transform objectToMove, Transform p, float speed, bool keepBusy)
     {
         if (cameraMove != null)
             StopCoroutine(cameraMove);
-        cameraMove = StartCoroutine(MoveFromTo(objectToMove, p, speed, icb));
+        cameraMove = StartCoroutine(MoveFromTo(objectToMove, p, speed, keepBusy));
     }
     /// <summary>
     /// The step is scaled by distance, so the move takes about the same time however far it goes.
     /// For example, speed 0.2 over 4 units at 0.02 s fixed step gives t += 0.001 each tick. A zero
     /// distance divides by zero, but the early break exits first when the angles also match.
     /// </summary>
-    IEnumerator MoveFromTo(Transform objectToMove, Transform p, float speed, bool icb)
+    IEnumerator MoveFromTo(Transform objectToMove, Transform p, float speed, bool keepBusy)
     {
 
         float step = (speed / (objectToMove.position - p.position).magnitude) * Time.fixedDeltaTime;
@@ -227,8 +227,8 @@ public class MenuController : MonoBehaviour {
         }
         // Snaps only the position at the end; rotation is left at the last lerped value.
         objectToMove.position = p.position;
-        // The camera counts as busy only after a move that was started with icb true.
-        isCameraBusy = icb;
+        // The camera counts as busy only after a move that was started with keepBusy true.
+        isCameraBusy = keepBusy;
     }
 
     void SetCameraFree()

@@ -6,17 +6,17 @@ public class MissitionTimerViwer : MonoBehaviour
     public Text text;
     void Update()
     {
-        float time1 = MissitionsMaster.instance.timer;
+        float time = MissitionsMaster.instance.timer;
         // A negative timer is shown as zero.
-        if (time1 < 0)
+        if (time < 0)
         {
-            time1 = 0;
+            time = 0;
         }
         // For 125.37 s: min 2, seconds 5, tenths 3, shown as "02:05" and ".3".
-        float min = Mathf.Floor(time1 / 60);
-        float seconds = Mathf.Floor(time1 - min * 60);
-        float miliSecond = Mathf.Floor((time1 - seconds - min * 60) * 10);
+        float min = Mathf.Floor(time / 60);
+        float seconds = Mathf.Floor(time - min * 60);
+        float tenths = Mathf.Floor((time - seconds - min * 60) * 10);
         text.text = min.ToString("00") + ":" + seconds.ToString("00");
-        miniTimeText.text = "." + miliSecond;
+        miniTimeText.text = "." + tenths;
     }
 }

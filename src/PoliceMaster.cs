@@ -74,17 +74,17 @@ public class PoliceMaster : MonoBehaviour {
             // 80 to 100, are candidates.
             if (d < maxDistanceToSet && d > minDistanceToSet)
             {
-                bool isAvailable = false;
+                bool tooClose = false;
                 for (int j = 0; j < usedPoints.Count; j++)
                 {
                     // A waypoint closer than distanceBetweenPoint to any used point is left out.
                     if ((usedPoints[j].position - w.position).magnitude < distanceBetweenPoint)
                     {
-                        isAvailable = true;
+                        tooClose = true;
                         break;
                     }
                 }
-                if (isAvailable==false)
+                if (tooClose==false)
                 {
                     availablepoints.Add(w);
                 }

@@ -137,9 +137,9 @@ public class PowerManager : MonoBehaviour {
         // A Fisher-Yates shuffle, because a HashSet's order is not random.
         for (int counter = values.Count; counter > 1; counter--)
         {
-            int random = PowerManager.random.Next(counter);
-            int tmp = values[random];
-            values[random] = values[counter - 1];
+            int pick = random.Next(counter);
+            int tmp = values[pick];
+            values[pick] = values[counter - 1];
             values[counter - 1] = tmp;
         }
         return values;

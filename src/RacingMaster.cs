@@ -160,9 +160,9 @@ public class RacingMaster : MonoBehaviour {
 
 
         // Three indices into carsAI pick the opponents' prefabs.
-        List<int> is3 = PowerManager.GenerateRandom(3, 0, carsAI.Length);
+        List<int> aiIndices = PowerManager.GenerateRandom(3, 0, carsAI.Length);
 
-        var car1 = Instantiate(carsAI[is3[0]]);
+        var car1 = Instantiate(carsAI[aiIndices[0]]);
         // The four cars fill a 7 by 7 grid around waypoint 0, 0.6 above it: opponents at three
         // corners, the player at (-3.5, -3.5).
         car1.transform.position = selectedWay.waypoints[0].transform.position + new Vector3(3.5f, 0.6f, 3.5f);
@@ -171,14 +171,14 @@ public class RacingMaster : MonoBehaviour {
         // Opponents start aiming at waypoint 1, the same first target as the player.
         car1.GetComponent<RCC_AICarController>().currentWaypoint = 1;
         car1.GetComponent<RCC_AICarController>().totalWaypointPassed = 1;
-        var car2 = Instantiate(carsAI[is3[1]]);
+        var car2 = Instantiate(carsAI[aiIndices[1]]);
 
         car2.transform.position = selectedWay.waypoints[0].transform.position + new Vector3(-3.5f, 0.6f, 3.5f);
         car2.transform.rotation = selectedWay.waypoints[0].transform.rotation;
         car2.GetComponent<RCC_AICarController>().waypointsContainer = selectedWay;
         car2.GetComponent<RCC_AICarController>().currentWaypoint = 1;
         car2.GetComponent<RCC_AICarController>().totalWaypointPassed = 1;
-        var car3 = Instantiate(carsAI[is3[2]]);
+        var car3 = Instantiate(carsAI[aiIndices[2]]);
         car3.transform.position = selectedWay.waypoints[0].transform.position + new Vector3(3.5f, 0.6f, -3.5f);
         car3.transform.rotation = selectedWay.waypoints[0].transform.rotation;
         car3.GetComponent<RCC_AICarController>().waypointsContainer = selectedWay;

@@ -72,8 +72,8 @@ public class SettingDialog : MonoBehaviour
     /// </summary>
     public void SetCameraShake()
     {
-        bool i = PlayerPrefs.GetInt(CameraShake, 1) == 1;
-        if (i)
+        bool shakeOn = PlayerPrefs.GetInt(CameraShake, 1) == 1;
+        if (shakeOn)
         {
             PlayerPrefs.SetInt(CameraShake, 0);
             if (RCC_Camera.instance != null)

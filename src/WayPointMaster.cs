@@ -73,17 +73,17 @@ public class WayPointMaster : MonoBehaviour
             // Spawns fall between 80 and 100 units, within the 100-unit collect distance.
             if (distance < maxDistanceToSet && distance > minDistanceToSet)
             {
-                bool done = false;
+                bool tooClose = false;
                 for (int j = 0; j < usedPoints.Count; j++)
                 {
                     // Keeps new cars at least distanceBetweenPoint from occupied points.
                     if ((usedPoints[j].position - allWayPoints[i].position).magnitude < distanceBetweenPoint)
                     {
-                        done = true;
+                        tooClose = true;
                         break;
                     }
                 }
-                if (!done)
+                if (!tooClose)
                 {
                     choosePoints.Add(allWayPoints[i]);
                 }
